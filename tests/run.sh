@@ -11,6 +11,7 @@ for i in $(seq 60); do curl -sf -o /dev/null "$URL?param=1" && break; sleep 1; d
 mysql trades -e "DELETE FROM PreviousTrades WHERE sClient LIKE 'TEST%';
     INSERT INTO PreviousTrades (nTradeNumber, nTradedTime, sClient) VALUES
     (1, 100, 'TEST1'), (2, 200, 'TEST1'), (3, 150, 'TEST2'), (4, 900, 'TEST1')"
+mysql -e "CREATE USER IF NOT EXISTS 'trader2'@'%' IDENTIFIED BY 'tra;der'; GRANT ALL ON trades.* TO 'trader2'@'%'"
 QS="DBIP=127.0.0.1&DBName=trades&DBUID=trader&DBPWD=trader&sUser=run$$&sClient1=TEST1&dateFrom=100&dateTo=500&colsep=,&rowsep=~"
 EXPECT="1/TEST1/89 2/TEST1/89 "
 KEY=$(sed -n 's/.*key="WAVE_API_KEY" value="\([^"]*\)".*/\1/p' $SITE/Web.config)
@@ -29,7 +30,7 @@ get()
 # trade number / client / number of fields of each row of the answer
 trades()
 {
-    get "$@" | tr '~' '\n' | awk -F, '{ print $12 "/" $61 "/" NF }' | tr '\n' ' '
+    get "$@" | tr '~\t' '\n,' | awk -F, '{ print $12 "/" $61 "/" NF }' | tr '\n' ' '
 }
 
 check "plain query string" "$(trades --data "$QS")" "$EXPECT"
@@ -37,12 +38,15 @@ check "type=1 without enct reads the plain query string" "$(trades --data "type=
 check "type=1, base64" "$(trades --data type=1 --data-urlencode "enct=$(printf %s "$QS" | base64 -w0)")" "$EXPECT"
 ENCT=$(printf %s "$QS" | openssl enc -des-ede -K $(printf %s "$KEY" | md5sum | cut -c1-32) -nosalt -a -A)
 check "type=2, TripleDES" "$(trades --data type=2 --data-urlencode "enct=$ENCT")" "$EXPECT"
+check "a password with a semicolon" \
+    "$(trades --data "DBIP=127.0.0.1&DBName=trades&DBUID=trader2&DBPWD=tra%3Bder${QS#*DBPWD=trader}")" "$EXPECT"
+check "a tab as colsep" "$(trades --data "${QS%%&colsep=*}&colsep=%09&rowsep=~")" "$EXPECT"
 check "param answers nothing" "$(get --data "param=1&$QS")" ""
 check "a filter that is not a number answers an empty page" "$(get --data "$QS&nNSEEQ=x")" ""
 
 LOG=$(cat $SITE/Logs/ErrorLog_*.txt | grep "sUser=run$$")
 check "every request is logged, DBPWD masked" \
-    "$(echo "$LOG" | grep -c "DBUID=trader&DBPWD=\*\*\*\*&sUser") $(echo "$LOG" | grep -c "DBPWD=trader")" "5 0"
+    "$(echo "$LOG" | grep -c "DBUID=trader&DBPWD=\*\*\*\*&sUser") $(echo "$LOG" | grep -c "DBPWD=trader")" "6 0"
 check "the error is logged" \
     "$(($(cat $SITE/Logs/FE_*.txt | grep -c "PreviousTrades.aspx | Page_Load | System.FormatException") - ERRORS))" "1"
 

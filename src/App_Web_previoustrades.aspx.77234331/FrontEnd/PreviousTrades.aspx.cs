@@ -128,7 +128,7 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                                 decbuff = Convert.FromBase64String(EncString);
 
                             }
-                            catch { }
+                            catch { throw; }
 
                             if (decbuff != null)
                             {
@@ -242,8 +242,8 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                 if (nvQS["nBSECOMMOPT"] != null) { nBSECOMMOPT = nvQS["nBSECOMMOPT"].Trim(); }
 
 
-                if (nvQS["colsep"] != null) { colsep = nvQS["colsep"].Trim(); }
-                if (nvQS["rowsep"] != null) { rowsep = nvQS["rowsep"].Trim(); }
+                if (nvQS["colsep"] != null) { colsep = nvQS["colsep"]; }
+                if (nvQS["rowsep"] != null) { rowsep = nvQS["rowsep"]; }
 
                 string[] arrColum = colSeq.Trim().Split('|');
                 string[] arrColumsDB = colSeqdb.Trim().Split('|');
@@ -259,7 +259,7 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
 
                 Dictionary<string, string> BinaryLogConditions = new Dictionary<string, string>();
                 string strAsteriskConn = string.Empty;
-                strAsteriskConn = "Server=" + DBIP + "; DataBase=" + DBName + "; Uid=" + DBUID + "; Pwd=" + DBPWD;
+                strAsteriskConn = new SqlConnectionStringBuilder { DataSource = DBIP, InitialCatalog = DBName, UserID = DBUID, Password = DBPWD }.ConnectionString;
                 Database dBase = DatabaseFactory.CreateDatabase(strAsteriskConn, true);
 
                 dBase.ExecuteDataSet("stp_FetchPreviousTrades",
@@ -300,11 +300,13 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                 else
                 {
                     strRes = "No record found";
+                    Page.Response.Write(strRes);
                 }
             }
             catch (Exception err)
             {
                 FT.LogWriter.WriteLog("PreviousTrades.aspx", "Page_Load", err.ToString(), "FE");
+                Response.StatusCode = 500;
             }
         }
         return true;
