@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd)
-SITE=$ROOT/src/App_Web_previoustrades.aspx.77234331
+SITE=$ROOT/src
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9000}
 

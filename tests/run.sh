@@ -2,7 +2,7 @@
 # Builds and starts the site with start.sh, puts trades into its database and checks each job through GETs
 # to the running page; stops the FastCGI server and nginx that it started. Ends with 'N passed, N failed'.
 cd "$(dirname "$0")/.."
-SITE=src/App_Web_previoustrades.aspx.77234331
+SITE=src
 ./start.sh || exit 1
 trap 'kill $(cat .run/nginx.pid) $(cat .run/fastcgi.pid)' EXIT
 URL=http://127.0.0.1:${PORT:-8080}/FrontEnd/PreviousTrades.aspx
