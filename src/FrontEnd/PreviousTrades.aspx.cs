@@ -97,13 +97,13 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            ExchangeTime();
+            FetchPreviousTrades();
 
 
         }
     }
 
-    public bool ExchangeTime()
+    public bool FetchPreviousTrades()
     {
         if (Request.QueryString["param"] == null)
         {
@@ -258,9 +258,8 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                 }
 
                 Dictionary<string, string> BinaryLogConditions = new Dictionary<string, string>();
-                string strAsteriskConn = string.Empty;
-                strAsteriskConn = new SqlConnectionStringBuilder { DataSource = DBIP, InitialCatalog = DBName, UserID = DBUID, Password = DBPWD }.ConnectionString;
-                Database dBase = DatabaseFactory.CreateDatabase(strAsteriskConn, true);
+                string strConn = new SqlConnectionStringBuilder { DataSource = DBIP, InitialCatalog = DBName, UserID = DBUID, Password = DBPWD }.ConnectionString;
+                Database dBase = DatabaseFactory.CreateDatabase(strConn, true);
 
                 dBase.ExecuteDataSet("stp_FetchPreviousTrades",
                 Convert.ToInt32(nNSEEQ), Convert.ToInt32(nBSEEQ), Convert.ToInt32(nMCXSXEQ), Convert.ToInt32(nNSESLBM),
