@@ -7,7 +7,6 @@ using System.Web.UI;
 using FT.GenericBL;
 using FT.TradingBL;
 
-using System.Collections.Generic;
 using System.Data.SqlClient;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -109,13 +108,13 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
         {
             try
             {
-                string EncryptedType = Convert.ToString(Request.QueryString["type"]);
+                string EncryptedType = Request.QueryString["type"];
 
                 if (EncryptedType == "1" || EncryptedType == "2")
                 {
                     if (Request.QueryString["enct"] != null)
                     {
-                        string EncString = Convert.ToString(Request.QueryString["enct"]);
+                        string EncString = Request.QueryString["enct"];
                         if (EncryptedType == "1")
                         {
                             string strBase64Param = string.Empty;
@@ -170,11 +169,11 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                 if (nvQS["DBPWD"] != null) { DBPWD = nvQS["DBPWD"].Trim(); }
                 if (nvQS["DBIP"] != null) { DBIP = nvQS["DBIP"].Trim(); }
 
-                if (nvQS["nNSEEQ"] != null) { nNSEEQ = Convert.ToString(nvQS["nNSEEQ"]).Trim(); }
+                if (nvQS["nNSEEQ"] != null) { nNSEEQ = nvQS["nNSEEQ"].Trim(); }
 
-                if (nvQS["nBSEEQ"] != null) { nBSEEQ = Convert.ToString(nvQS["nBSEEQ"]).Trim(); }
-                if (nvQS["nMCXSXEQ"] != null) { nMCXSXEQ = Convert.ToString(nvQS["nMCXSXEQ"]).Trim(); }
-                if (nvQS["nNSESLBM"] != null) { nNSESLBM = Convert.ToString(nvQS["nNSESLBM"]).Trim(); }
+                if (nvQS["nBSEEQ"] != null) { nBSEEQ = nvQS["nBSEEQ"].Trim(); }
+                if (nvQS["nMCXSXEQ"] != null) { nMCXSXEQ = nvQS["nMCXSXEQ"].Trim(); }
+                if (nvQS["nNSESLBM"] != null) { nNSESLBM = nvQS["nNSESLBM"].Trim(); }
                 if (nvQS["nNSEFUT"] != null) { nNSEFUT = nvQS["nNSEFUT"].Trim(); }
                 if (nvQS["nNSEOPT"] != null) { nNSEOPT = nvQS["nNSEOPT"].Trim(); }
                 if (nvQS["nBSEFUT"] != null) { nBSEFUT = nvQS["nBSEFUT"].Trim(); }
@@ -253,11 +252,10 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
 
                     for (int j = 0; j < arrColum.Length; j++)
                     {
-                        dtNew.Columns.Add(arrColum[j].Trim().ToString());
+                        dtNew.Columns.Add(arrColum[j].Trim());
                     }
                 }
 
-                Dictionary<string, string> BinaryLogConditions = new Dictionary<string, string>();
                 string strConn = new SqlConnectionStringBuilder { DataSource = DBIP, InitialCatalog = DBName, UserID = DBUID, Password = DBPWD }.ConnectionString;
                 Database dBase = DatabaseFactory.CreateDatabase(strConn, true);
 
@@ -286,12 +284,12 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
 
                         for (int k = 0; k < arrColum.Length; k++)
                         {
-                            dtNew.Rows[j][arrColum[k].Trim().ToString()] = dsRes.Tables[0].Rows[j][arrColumsDB[k].Trim().ToString()];
+                            dtNew.Rows[j][arrColum[k].Trim()] = dsRes.Tables[0].Rows[j][arrColumsDB[k].Trim()];
                         }
 
                     }
 
-                    strRes = ProcessDataTable(dtNew, Convert.ToString(colsep), Convert.ToString(rowsep));
+                    strRes = ProcessDataTable(dtNew, colsep, rowsep);
 
                     Page.Response.Write(strRes);
                     return true;
@@ -339,7 +337,7 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                 }
             }
 
-            val = retStr.ToString(0, retStr.Length);
+            val = retStr.ToString();
         }
         catch (Exception)
         {
