@@ -119,15 +119,7 @@ public partial class FrontEnd_PreviousTrades : System.Web.UI.Page
                         {
                             string strBase64Param = string.Empty;
 
-                            byte[] decbuff = null;
-
-                            try
-                            {
-
-                                decbuff = Convert.FromBase64String(EncString);
-
-                            }
-                            catch { throw; }
+                            byte[] decbuff = Convert.FromBase64String(EncString);
 
                             if (decbuff != null)
                             {
